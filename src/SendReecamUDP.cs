@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Net.Sockets;
+using System.Net;
+
+namespace Singal_Form_Search_Tool
+{
+    public static class SendReecamUDP
+    {
+        #region Send and Receive
+        public static bool SendUDPMessageNoPort(Socket udpSocket, byte[] message)
+        {
+            try
+            {
+                if (!udpSocket.LocalEndPoint.ToString().Contains(":12222"))
+                {
+                    udpSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
+                    udpSocket.SendTo(message, message.Length, SocketFlags.None, new IPEndPoint(IPAddress.Parse("255.255.255.255"), 10000));
+                }
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+
+        }
+        public static byte[] Combain2ByteArray(byte[] a, byte[] b)
+        {
+            byte[] retArray = new byte[a.Length + b.Length];
+            a.CopyTo(retArray, 0);
+            b.CopyTo(retArray, a.Length);
+            return retArray;
+        }
+        public static void SendUDPMessageByMultipleWithByte(Socket udpSocket, short operateCodeShort, byte[] cententMessage)
+        {
+            byte[] preByte = System.Text.Encoding.ASCII.GetBytes("MO_I");
+            byte[] operateCode = System.BitConverter.GetBytes(operateCodeShort);
+            byte[] flag = new byte[1];
+            byte[] reserved = new byte[8];
+            int contenLength = cententMessage.Length;
+            byte[] messageLength = System.BitConverter.GetBytes(contenLength);
+            byte[] reserved2 = new byte[4];
+            //传输的流程
+            //header byte[]
+            byte[] headerPre = SendReecamUDP.Combain2ByteArray(preByte, operateCode);
+            byte[] flagByteCom = SendReecamUDP.Combain2ByteArray(headerPre, flag);
+            byte[] reservedByteCom = SendReecamUDP.Combain2ByteArray(flagByteCom, reserved);
+            byte[] messageLengthByteCom = SendReecamUDP.Combain2ByteArray(reservedByteCom, messageLength);
+            byte[] header = SendReecamUDP.Combain2ByteArray(messageLengthByteCom, reserved2);
+            byte[] messageTOSend = SendReecamUDP.Combain2ByteArray(header, cententMessage);
+            SendReecamUDP.SendUDPMessageNoPort(udpSocket, messageTOSend);
+        }
+        public static void SendSetIPUDPMessage(Socket udpSocket, byte[] id, string username, string password, string ip, string subnetmask, string gateway, string dns, int port)
+        {
+            byte[] dhcpType = new byte[] { 0x00, 0x00, 0x00, 0x01 };
+            byte[] reserved2 = new byte[26];
+            byte[] userNameByte = System.Text.Encoding.ASCII.GetBytes(username);
+            byte[] passwordByte = System.Text.Encoding.ASCII.GetBytes(password);
+            byte[] ipByte = GetIPAddressArrary(ip);
+            byte[] subnetmaskByte = GetIPAddressArrary(subnetmask);
+            byte[] gatewayByte = GetIPAddressArrary(gateway);
+            byte[] dnsByte = GetIPAddressArrary(dns);
+            Int16 portShortHostToNetWork = System.Net.IPAddress.HostToNetworkOrder((Int16)port);
+            byte[] portByte = System.BitConverter.GetBytes(portShortHostToNetWork);
+            //传输的流程
+            byte[] dHCPTyeIDcByteCom = SendReecamUDP.Combain2ByteArray(dhcpType, id);
+            byte[] useRPSReserByteCom = SendReecamUDP.Combain2ByteArray(dHCPTyeIDcByteCom, reserved2);
+            byte[] ipByteCom = SendReecamUDP.Combain2ByteArray(useRPSReserByteCom, ipByte);
+            byte[] subnetmaskByteCom = SendReecamUDP.Combain2ByteArray(ipByteCom, subnetmaskByte);
+            byte[] gatewayByteCom = SendReecamUDP.Combain2ByteArray(subnetmaskByteCom, gatewayByte);
+            byte[] dnsByteCom = SendReecamUDP.Combain2ByteArray(gatewayByteCom, dnsByte);
+            byte[] portByteCom = SendReecamUDP.Combain2ByteArray(dnsByteCom, portByte);
+            System.Array.Copy(userNameByte, 0, portByteCom, 17, userNameByte.Length);
+            System.Array.Copy(passwordByte, 0, portByteCom, 30, passwordByte.Length);
+            SendUDPMessageByMultipleWithByte(udpSocket, 2, portByteCom);
+
+        }
+        private static byte[] GetIPAddressArrary(string ip)
+        {
+            byte[] ipByteArray = new byte[4];
+            string[] ipParts = ip.Split(new char[] { '.' });
+            for (int i = 0; i < 4; i++)
+            {
+                int ipPart = int.Parse(ipParts[i]);
+                ipByteArray[i] = (byte)ipPart;
+            }
+            return ipByteArray;
+        }
+        #endregion 
+    }
+
+}
