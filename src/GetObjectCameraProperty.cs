@@ -55,7 +55,7 @@ namespace Singal_Form_Search_Tool
             byte[] replyByte = new byte[] { 0x44, 0x48, 0x01, 0x08 };
             byte[] DHHIp = new byte[4];
             System.Array.Copy(data, 0, DHHIp, 0, 4);
-            if (ByteArraryEquals(DHHIp, replyByte))
+            if (ByteArrayEquals(DHHIp, replyByte))
             {
                 return true;
             }
@@ -69,7 +69,7 @@ namespace Singal_Form_Search_Tool
             byte[] replyByte = new byte[] { 0x44, 0x48 };
             byte[] DHHIp = new byte[2];
             System.Array.Copy(data, 0, DHHIp, 0, 2);
-            if (ByteArraryEquals(DHHIp, replyByte))
+            if (ByteArrayEquals(DHHIp, replyByte))
             {
                 return true;
             }
@@ -83,7 +83,7 @@ namespace Singal_Form_Search_Tool
             byte[] replyByte = new byte[] { 0x44, 0x48, 0x02, 0x08 };
             byte[] DHHIp = new byte[4];
             System.Array.Copy(data, 0, DHHIp, 0, 4);
-            if (ByteArraryEquals(DHHIp, replyByte))
+            if (ByteArrayEquals(DHHIp, replyByte))
             {
                 return true;
             }
@@ -98,7 +98,7 @@ namespace Singal_Form_Search_Tool
             name = name.Trim("\0".ToCharArray());
             return name;
         }
-        private static bool ByteArraryEquals(byte[] b1, byte[] b2)
+        private static bool ByteArrayEquals(byte[] b1, byte[] b2)
         {
             if (b1.Length != b2.Length) 
                 return false;

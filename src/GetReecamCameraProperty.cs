@@ -49,7 +49,7 @@ namespace Singal_Form_Search_Tool
                 return false;
             }
         }
-        public static byte[] GetByteArrary(byte[] contentByte, int startIndex)
+        public static byte[] GetByteArray(byte[] contentByte, int startIndex)
         {
             byte[] bytesResult = new byte[13];
             System.Array.Copy(contentByte, startIndex, bytesResult, 0, 13);

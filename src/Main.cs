@@ -23,7 +23,7 @@ namespace Singal_Form_Search_Tool
         public Main()
         {
             InitializeComponent();
-            SelectLanguages.SetAplicationLanguage(this);
+            SelectLanguages.SetApplicationLanguage(this);
             foreach (IPAddress ip in new PCNetwork().GetAllIPs())
             {
                 comboBoxLocalIP.Items.Add(ip);
@@ -200,7 +200,7 @@ namespace Singal_Form_Search_Tool
         {
             if (GetReecamCameraProperty.GetOPCode(data) == 1)
             {
-                byte[] id = GetReecamCameraProperty.GetByteArrary(data, 23);
+                byte[] id = GetReecamCameraProperty.GetByteArray(data, 23);
                 string sn = Encoding.ASCII.GetString(id).TrimEnd('\0');
                 AddCamera(new Camera(
                     GetReecamCameraProperty.ByteToIP(data, 57),
@@ -358,7 +358,7 @@ namespace Singal_Form_Search_Tool
         private void comboBoxLanguage_SelectedIndexChanged(object sender, EventArgs e)
         {
             SelectLanguages.SetSelectedLanguage((string)SelectLanguages.GetLanguageList()[comboBoxLanguage.SelectedIndex]);
-            SelectLanguages.SetAplicationLanguage(this);
+            SelectLanguages.SetApplicationLanguage(this);
         }
         #endregion
     }

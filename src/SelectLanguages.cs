@@ -147,7 +147,7 @@ namespace Singal_Form_Search_Tool
             return table;
         }
 
-        public static void SetAplicationLanguage(Form form)
+        public static void SetApplicationLanguage(Form form)
         {
             Hashtable table = SelectLanguages.ReadResource(form, GetSelectedLanguage());
             Control.ControlCollection collection = form.Controls;

@@ -30,7 +30,7 @@ namespace Singal_Form_Search_Tool
             }
         }
 
-        public static byte[] Combain2ByteArray(byte[] a, byte[] b)
+        public static byte[] Combine2ByteArray(byte[] a, byte[] b)
         {
             byte[] result = new byte[a.Length + b.Length];
             a.CopyTo(result, 0);
@@ -72,7 +72,7 @@ namespace Singal_Form_Search_Tool
         /// <param name="raw"></param>
         /// <param name="length"></param>
         /// <returns></returns>
-        private static byte[] Add0InStringReturnArrary(string raw, int length)
+        private static byte[] Add0InStringReturnArray(string raw, int length)
         {
             return Encoding.Default.GetBytes(Add0InString(raw, length));
         }
@@ -93,14 +93,14 @@ namespace Singal_Form_Search_Tool
         public static void SendSetIPUDPMessage(Socket udpSocket, string username, string password,
             string ip, string subnetmask, string gateway, string dns, bool isDHCP, int port, byte[] BCASTPARAM)
         {
-            Array.Copy(Add0InStringReturnArrary(ip, 16), 0, BCASTPARAM, 0, 16);
-            Array.Copy(Add0InStringReturnArrary(subnetmask, 16), 0, BCASTPARAM, 16, 16);
-            Array.Copy(Add0InStringReturnArrary(gateway, 16), 0, BCASTPARAM, 32, 16);
-            Array.Copy(Add0InStringReturnArrary("8.8.8.8", 16), 0, BCASTPARAM, 48, 16);
-            Array.Copy(Add0InStringReturnArrary(dns, 16), 0, BCASTPARAM, 64, 16);
+            Array.Copy(Add0InStringReturnArray(ip, 16), 0, BCASTPARAM, 0, 16);
+            Array.Copy(Add0InStringReturnArray(subnetmask, 16), 0, BCASTPARAM, 16, 16);
+            Array.Copy(Add0InStringReturnArray(gateway, 16), 0, BCASTPARAM, 32, 16);
+            Array.Copy(Add0InStringReturnArray("8.8.8.8", 16), 0, BCASTPARAM, 48, 16);
+            Array.Copy(Add0InStringReturnArray(dns, 16), 0, BCASTPARAM, 64, 16);
 
-            Array.Copy(Add0InStringReturnArrary(username, 32), 0, BCASTPARAM, 232, 32);
-            Array.Copy(Add0InStringReturnArrary(password, 32), 0, BCASTPARAM, 264, 32);
+            Array.Copy(Add0InStringReturnArray(username, 32), 0, BCASTPARAM, 232, 32);
+            Array.Copy(Add0InStringReturnArray(password, 32), 0, BCASTPARAM, 264, 32);
 
             Array.Copy(BitConverter.GetBytes(port), 0, BCASTPARAM, 86, 2);
 
@@ -115,7 +115,7 @@ namespace Singal_Form_Search_Tool
 
             byte[] FIXEDPARAM = new byte[] { 0x44, 0x48, 0x02, 0x01 };
 
-            byte[] sendmessage = Combain2ByteArray(FIXEDPARAM, BCASTPARAM);
+            byte[] sendmessage = Combine2ByteArray(FIXEDPARAM, BCASTPARAM);
 
             SendUDPMessageNoPort(udpSocket, sendmessage);
         }

@@ -27,7 +27,7 @@ namespace Singal_Form_Search_Tool
             }
 
         }
-        public static byte[] Combain2ByteArray(byte[] a, byte[] b)
+        public static byte[] Combine2ByteArray(byte[] a, byte[] b)
         {
             byte[] retArray = new byte[a.Length + b.Length];
             a.CopyTo(retArray, 0);
@@ -45,12 +45,12 @@ namespace Singal_Form_Search_Tool
             byte[] reserved2 = new byte[4];
             //传输的流程
             //header byte[]
-            byte[] headerPre = SendReecamUDP.Combain2ByteArray(preByte, operateCode);
-            byte[] flagByteCom = SendReecamUDP.Combain2ByteArray(headerPre, flag);
-            byte[] reservedByteCom = SendReecamUDP.Combain2ByteArray(flagByteCom, reserved);
-            byte[] messageLengthByteCom = SendReecamUDP.Combain2ByteArray(reservedByteCom, messageLength);
-            byte[] header = SendReecamUDP.Combain2ByteArray(messageLengthByteCom, reserved2);
-            byte[] messageTOSend = SendReecamUDP.Combain2ByteArray(header, cententMessage);
+            byte[] headerPre = SendReecamUDP.Combine2ByteArray(preByte, operateCode);
+            byte[] flagByteCom = SendReecamUDP.Combine2ByteArray(headerPre, flag);
+            byte[] reservedByteCom = SendReecamUDP.Combine2ByteArray(flagByteCom, reserved);
+            byte[] messageLengthByteCom = SendReecamUDP.Combine2ByteArray(reservedByteCom, messageLength);
+            byte[] header = SendReecamUDP.Combine2ByteArray(messageLengthByteCom, reserved2);
+            byte[] messageTOSend = SendReecamUDP.Combine2ByteArray(header, cententMessage);
             SendReecamUDP.SendUDPMessageNoPort(udpSocket, messageTOSend);
         }
         public static void SendSetIPUDPMessage(Socket udpSocket, byte[] id, string username, string password, string ip, string subnetmask, string gateway, string dns, int port)
@@ -59,26 +59,26 @@ namespace Singal_Form_Search_Tool
             byte[] reserved2 = new byte[26];
             byte[] userNameByte = System.Text.Encoding.ASCII.GetBytes(username);
             byte[] passwordByte = System.Text.Encoding.ASCII.GetBytes(password);
-            byte[] ipByte = GetIPAddressArrary(ip);
-            byte[] subnetmaskByte = GetIPAddressArrary(subnetmask);
-            byte[] gatewayByte = GetIPAddressArrary(gateway);
-            byte[] dnsByte = GetIPAddressArrary(dns);
+            byte[] ipByte = GetIPAddressArray(ip);
+            byte[] subnetmaskByte = GetIPAddressArray(subnetmask);
+            byte[] gatewayByte = GetIPAddressArray(gateway);
+            byte[] dnsByte = GetIPAddressArray(dns);
             Int16 portShortHostToNetWork = System.Net.IPAddress.HostToNetworkOrder((Int16)port);
             byte[] portByte = System.BitConverter.GetBytes(portShortHostToNetWork);
             //传输的流程
-            byte[] dHCPTyeIDcByteCom = SendReecamUDP.Combain2ByteArray(dhcpType, id);
-            byte[] useRPSReserByteCom = SendReecamUDP.Combain2ByteArray(dHCPTyeIDcByteCom, reserved2);
-            byte[] ipByteCom = SendReecamUDP.Combain2ByteArray(useRPSReserByteCom, ipByte);
-            byte[] subnetmaskByteCom = SendReecamUDP.Combain2ByteArray(ipByteCom, subnetmaskByte);
-            byte[] gatewayByteCom = SendReecamUDP.Combain2ByteArray(subnetmaskByteCom, gatewayByte);
-            byte[] dnsByteCom = SendReecamUDP.Combain2ByteArray(gatewayByteCom, dnsByte);
-            byte[] portByteCom = SendReecamUDP.Combain2ByteArray(dnsByteCom, portByte);
+            byte[] dHCPTyeIDcByteCom = SendReecamUDP.Combine2ByteArray(dhcpType, id);
+            byte[] useRPSReserByteCom = SendReecamUDP.Combine2ByteArray(dHCPTyeIDcByteCom, reserved2);
+            byte[] ipByteCom = SendReecamUDP.Combine2ByteArray(useRPSReserByteCom, ipByte);
+            byte[] subnetmaskByteCom = SendReecamUDP.Combine2ByteArray(ipByteCom, subnetmaskByte);
+            byte[] gatewayByteCom = SendReecamUDP.Combine2ByteArray(subnetmaskByteCom, gatewayByte);
+            byte[] dnsByteCom = SendReecamUDP.Combine2ByteArray(gatewayByteCom, dnsByte);
+            byte[] portByteCom = SendReecamUDP.Combine2ByteArray(dnsByteCom, portByte);
             System.Array.Copy(userNameByte, 0, portByteCom, 17, userNameByte.Length);
             System.Array.Copy(passwordByte, 0, portByteCom, 30, passwordByte.Length);
             SendUDPMessageByMultipleWithByte(udpSocket, 2, portByteCom);
 
         }
-        private static byte[] GetIPAddressArrary(string ip)
+        private static byte[] GetIPAddressArray(string ip)
         {
             byte[] ipByteArray = new byte[4];
             string[] ipParts = ip.Split(new char[] { '.' });
