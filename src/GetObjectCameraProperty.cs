@@ -53,9 +53,9 @@ namespace Singal_Form_Search_Tool
         public static bool IsSearchReply(byte[] data)
         {
             byte[] replyByte = new byte[] { 0x44, 0x48, 0x01, 0x08 };
-            byte[] DHHIp = new byte[4];
-            System.Array.Copy(data, 0, DHHIp, 0, 4);
-            if (ByteArrayEquals(DHHIp, replyByte))
+            byte[] header = new byte[4];
+            System.Array.Copy(data, 0, header, 0, 4);
+            if (ByteArrayEquals(header, replyByte))
             {
                 return true;
             }
@@ -67,9 +67,9 @@ namespace Singal_Form_Search_Tool
         public static bool IsObjectMessage(byte[] data)
         {
             byte[] replyByte = new byte[] { 0x44, 0x48 };
-            byte[] DHHIp = new byte[2];
-            System.Array.Copy(data, 0, DHHIp, 0, 2);
-            if (ByteArrayEquals(DHHIp, replyByte))
+            byte[] header = new byte[2];
+            System.Array.Copy(data, 0, header, 0, 2);
+            if (ByteArrayEquals(header, replyByte))
             {
                 return true;
             }
@@ -81,9 +81,9 @@ namespace Singal_Form_Search_Tool
         public static bool IsSetIPReply(byte[] data)
         {
             byte[] replyByte = new byte[] { 0x44, 0x48, 0x02, 0x08 };
-            byte[] DHHIp = new byte[4];
-            System.Array.Copy(data, 0, DHHIp, 0, 4);
-            if (ByteArrayEquals(DHHIp, replyByte))
+            byte[] header = new byte[4];
+            System.Array.Copy(data, 0, header, 0, 4);
+            if (ByteArrayEquals(header, replyByte))
             {
                 return true;
             }

@@ -58,17 +58,17 @@ namespace Singal_Form_Search_Tool
         }
         public static int GetOPCode(byte[] contentByte)
         {
-            byte[] port = new byte[2];
-            port[0] = contentByte[4];
-            port[1] = contentByte[5];
-            return BitConverter.ToUInt16(port, 0);
+            byte[] opCode = new byte[2];
+            opCode[0] = contentByte[4];
+            opCode[1] = contentByte[5];
+            return BitConverter.ToUInt16(opCode, 0);
         }
         public static int GetSetIPReturn(byte[] contentByte)
         {
-            byte[] port = new byte[2];
-            port[0] = contentByte[23];
-            port[1] = contentByte[24];
-            return BitConverter.ToUInt16(port, 0);
+            byte[] returnCode = new byte[2];
+            returnCode[0] = contentByte[23];
+            returnCode[1] = contentByte[24];
+            return BitConverter.ToUInt16(returnCode, 0);
         }
 
     }

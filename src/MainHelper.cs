@@ -64,24 +64,24 @@ namespace Singal_Form_Search_Tool
         }
         public static IPAddress AddIPAddress(IPAddress ip, int num)
         {
-            long ipLOng = IPToLong(ip) + num;
-            if (ipLOng >> 8 == IPToLong(ip) >> 8)
+            long ipLong = IPToLong(ip) + num;
+            if (ipLong >> 8 == IPToLong(ip) >> 8)
             {
-                return LongToIP(ipLOng);
+                return LongToIP(ipLong);
             }
-            ipLOng = ((IPToLong(ip) & 4294967040) | (ipLOng & 255));
-            return LongToIP(ipLOng);
+            ipLong = ((IPToLong(ip) & 4294967040) | (ipLong & 255));
+            return LongToIP(ipLong);
 
         }
         private static long IPToLong(IPAddress ip)
         {
             long[] ipBytes = new long[4];
-            string[] ipslpits;
-            ipslpits = ip.ToString().Split(new char[] { '.' });
-            ipBytes[0] = long.Parse(ipslpits[0]);
-            ipBytes[1] = long.Parse(ipslpits[1]);
-            ipBytes[2] = long.Parse(ipslpits[2]);
-            ipBytes[3] = long.Parse(ipslpits[3]);
+            string[] ipSplits;
+            ipSplits = ip.ToString().Split(new char[] { '.' });
+            ipBytes[0] = long.Parse(ipSplits[0]);
+            ipBytes[1] = long.Parse(ipSplits[1]);
+            ipBytes[2] = long.Parse(ipSplits[2]);
+            ipBytes[3] = long.Parse(ipSplits[3]);
             return (ipBytes[0] << 24) + (ipBytes[1] << 16) + (ipBytes[2] << 8) + ipBytes[3];
         }
         private static IPAddress LongToIP(long longIP)
@@ -99,15 +99,15 @@ namespace Singal_Form_Search_Tool
         public static IPAddress LowIPAddressCheck(IPAddress ip)
         {
             long ipLongCode = IPToLong(ip);
-            string[] ipslpits;
-            ipslpits = ip.ToString().Split(new char[] { '.' });
-            if (Convert.ToInt32(ipslpits[3]) <= 20)
+            string[] ipSplits;
+            ipSplits = ip.ToString().Split(new char[] { '.' });
+            if (Convert.ToInt32(ipSplits[3]) <= 20)
             {
                 ipLongCode = ipLongCode & 4294967040;
                 ipLongCode = ipLongCode + 21;
                 return LongToIP(ipLongCode);
             }
-            else if (Convert.ToInt32(ipslpits[3]) <= 120 && Convert.ToInt32(ipslpits[3]) >= 100)
+            else if (Convert.ToInt32(ipSplits[3]) <= 120 && Convert.ToInt32(ipSplits[3]) >= 100)
             {
                 ipLongCode = ipLongCode & 4294967040;
                 ipLongCode = ipLongCode + 121;

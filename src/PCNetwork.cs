@@ -221,13 +221,13 @@ namespace Singal_Form_Search_Tool
 
         private long IPToLong(IPAddress ip)
         {
-            long[] punto4 = new long[4];
+            long[] ipBytes = new long[4];
             string[] strP = ip.ToString().Split('.');
-            punto4[0] = long.Parse(strP[0]);
-            punto4[1] = long.Parse(strP[1]);
-            punto4[2] = long.Parse(strP[2]);
-            punto4[3] = long.Parse(strP[3]);
-            return (punto4[0] << 24) + (punto4[1] << 16) + (punto4[2] << 8) + punto4[3];
+            ipBytes[0] = long.Parse(strP[0]);
+            ipBytes[1] = long.Parse(strP[1]);
+            ipBytes[2] = long.Parse(strP[2]);
+            ipBytes[3] = long.Parse(strP[3]);
+            return (ipBytes[0] << 24) + (ipBytes[1] << 16) + (ipBytes[2] << 8) + ipBytes[3];
         }
 
         private bool IsAllAdapterHasOnlyOneGateway()

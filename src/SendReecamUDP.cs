@@ -34,14 +34,14 @@ namespace Singal_Form_Search_Tool
             b.CopyTo(retArray, a.Length);
             return retArray;
         }
-        public static void SendUDPMessageByMultipleWithByte(Socket udpSocket, short operateCodeShort, byte[] cententMessage)
+        public static void SendUDPMessageByMultipleWithByte(Socket udpSocket, short operateCodeShort, byte[] contentMessage)
         {
             byte[] preByte = System.Text.Encoding.ASCII.GetBytes("MO_I");
             byte[] operateCode = System.BitConverter.GetBytes(operateCodeShort);
             byte[] flag = new byte[1];
             byte[] reserved = new byte[8];
-            int contenLength = cententMessage.Length;
-            byte[] messageLength = System.BitConverter.GetBytes(contenLength);
+            int contentLength = contentMessage.Length;
+            byte[] messageLength = System.BitConverter.GetBytes(contentLength);
             byte[] reserved2 = new byte[4];
             //传输的流程
             //header byte[]
@@ -50,8 +50,8 @@ namespace Singal_Form_Search_Tool
             byte[] reservedByteCom = SendReecamUDP.Combine2ByteArray(flagByteCom, reserved);
             byte[] messageLengthByteCom = SendReecamUDP.Combine2ByteArray(reservedByteCom, messageLength);
             byte[] header = SendReecamUDP.Combine2ByteArray(messageLengthByteCom, reserved2);
-            byte[] messageTOSend = SendReecamUDP.Combine2ByteArray(header, cententMessage);
-            SendReecamUDP.SendUDPMessageNoPort(udpSocket, messageTOSend);
+            byte[] messageToSend = SendReecamUDP.Combine2ByteArray(header, contentMessage);
+            SendReecamUDP.SendUDPMessageNoPort(udpSocket, messageToSend);
         }
         public static void SendSetIPUDPMessage(Socket udpSocket, byte[] id, string username, string password, string ip, string subnetmask, string gateway, string dns, int port)
         {
@@ -66,9 +66,9 @@ namespace Singal_Form_Search_Tool
             Int16 portShortHostToNetWork = System.Net.IPAddress.HostToNetworkOrder((Int16)port);
             byte[] portByte = System.BitConverter.GetBytes(portShortHostToNetWork);
             //传输的流程
-            byte[] dHCPTyeIDcByteCom = SendReecamUDP.Combine2ByteArray(dhcpType, id);
-            byte[] useRPSReserByteCom = SendReecamUDP.Combine2ByteArray(dHCPTyeIDcByteCom, reserved2);
-            byte[] ipByteCom = SendReecamUDP.Combine2ByteArray(useRPSReserByteCom, ipByte);
+            byte[] dhcpTypeIDByteCom = SendReecamUDP.Combine2ByteArray(dhcpType, id);
+            byte[] userPasswordByteCom = SendReecamUDP.Combine2ByteArray(dhcpTypeIDByteCom, reserved2);
+            byte[] ipByteCom = SendReecamUDP.Combine2ByteArray(userPasswordByteCom, ipByte);
             byte[] subnetmaskByteCom = SendReecamUDP.Combine2ByteArray(ipByteCom, subnetmaskByte);
             byte[] gatewayByteCom = SendReecamUDP.Combine2ByteArray(subnetmaskByteCom, gatewayByte);
             byte[] dnsByteCom = SendReecamUDP.Combine2ByteArray(gatewayByteCom, dnsByte);
