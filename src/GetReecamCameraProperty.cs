@@ -14,14 +14,12 @@ namespace Singal_Form_Search_Tool
             string ipAddress = null;
             for (int j = 0; j < ip.Length; j++)
             {
-                Byte b = ip[j];
-                int value = (int)b;
                 //若不是第一个数组元素，则输出IP控制符"."
                 if (j != 0)
                 {
                     ipAddress += ".";
                 }
-                ipAddress = ipAddress + value.ToString();
+                ipAddress = ipAddress + ip[j].ToString();
             }
             return IPAddress.Parse(ipAddress);
         }

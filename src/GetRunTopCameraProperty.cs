@@ -79,8 +79,7 @@ namespace Singal_Form_Search_Tool
             string txt = "";
             try
             {
-                Regex r;
-                r = new Regex("(?<=(" + start + "))[.\\s\\S]*?(?=(" + end + "))", RegexOptions.Multiline | RegexOptions.Singleline);
+                Regex r = new Regex("(?<=(" + start + "))[.\\s\\S]*?(?=(" + end + "))", RegexOptions.Multiline | RegexOptions.Singleline);
                 txt = r.Match(str).Value;
 
             }

@@ -76,8 +76,7 @@ namespace Singal_Form_Search_Tool
         private static long IPToLong(IPAddress ip)
         {
             long[] ipBytes = new long[4];
-            string[] ipSplits;
-            ipSplits = ip.ToString().Split(new char[] { '.' });
+            string[] ipSplits = ip.ToString().Split(new char[] { '.' });
             ipBytes[0] = long.Parse(ipSplits[0]);
             ipBytes[1] = long.Parse(ipSplits[1]);
             ipBytes[2] = long.Parse(ipSplits[2]);
@@ -99,8 +98,7 @@ namespace Singal_Form_Search_Tool
         public static IPAddress LowIPAddressCheck(IPAddress ip)
         {
             long ipLongCode = IPToLong(ip);
-            string[] ipSplits;
-            ipSplits = ip.ToString().Split(new char[] { '.' });
+            string[] ipSplits = ip.ToString().Split(new char[] { '.' });
             if (Convert.ToInt32(ipSplits[3]) <= 20)
             {
                 ipLongCode = ipLongCode & 4294967040;

@@ -25,8 +25,7 @@ namespace Singal_Form_Search_Tool
                 int getIPv4Count = 0;
                 if (netWork.NetworkInterfaceType == NetworkInterfaceType.Ethernet || netWork.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)
                 {
-                    string netD = netWork.OperationalStatus.ToString();
-                    if (netD != "Up")
+                    if (netWork.OperationalStatus != OperationalStatus.Up)
                     {
                         continue;
                     }
@@ -182,7 +181,7 @@ namespace Singal_Form_Search_Tool
 
             foreach (GatewayIPAddressInformation gateway in gatewayIPAddresses)
             {
-                if (gateway.Address.AddressFamily == AddressFamily.InterNetwork && gateway.Address.ToString() != "0.0.0.0")
+                if (gateway.Address.AddressFamily == AddressFamily.InterNetwork && !gateway.Address.Equals(IPAddress.Any))
                 {
                     gateways.Add(gateway.Address);
                 }
@@ -244,9 +243,9 @@ namespace Singal_Form_Search_Tool
 
         private bool IsAllGatewayTheSame(out IPAddress ip, out IPAddress subnetmask, out IPAddress gateway)
         {
-            ip = IPAddress.Parse("0.0.0.0");
+            ip = IPAddress.Any;
             subnetmask = IPAddress.Parse("255.255.255.0");
-            gateway = IPAddress.Parse("0.0.0.0");
+            gateway = IPAddress.Any;
             IPAddress tmpGateway = IPAddress.Any;
             List<IPAddress> gateways = new List<IPAddress>();
 

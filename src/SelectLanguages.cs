@@ -157,13 +157,11 @@ namespace Singal_Form_Search_Tool
                 {
                     if (cl.GetType() == typeof(Panel))
                     {
-                        Control.ControlCollection subcollection = cl.Controls;
-                        SelectLanguages.GetSubControls(subcollection, table);
+                        SelectLanguages.GetSubControls(cl.Controls, table);
                     }
                     if (cl.GetType() == typeof(GroupBox))
                     {
-                        Control.ControlCollection subcollection = cl.Controls;
-                        SelectLanguages.GetSubControls(subcollection, table);
+                        SelectLanguages.GetSubControls(cl.Controls, table);
                     }
                     if (table.Contains(cl.Name.ToLower()))
                     {
@@ -199,14 +197,12 @@ namespace Singal_Form_Search_Tool
             {
                 if (cl.GetType() == typeof(Panel))
                 {
-                    Control.ControlCollection collection = cl.Controls;
-                    GetSubControls(collection, table);
+                    GetSubControls(cl.Controls, table);
                 }
 
                 if (cl.GetType() == typeof(GroupBox))
                 {
-                    Control.ControlCollection collection = cl.Controls;
-                    GetSubControls(collection, table);
+                    GetSubControls(cl.Controls, table);
                 }
 
                 if (table.Contains(cl.Name.ToLower()))

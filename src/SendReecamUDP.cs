@@ -40,8 +40,7 @@ namespace Singal_Form_Search_Tool
             byte[] operateCode = System.BitConverter.GetBytes(operateCodeShort);
             byte[] flag = new byte[1];
             byte[] reserved = new byte[8];
-            int contentLength = contentMessage.Length;
-            byte[] messageLength = System.BitConverter.GetBytes(contentLength);
+            byte[] messageLength = System.BitConverter.GetBytes(contentMessage.Length);
             byte[] reserved2 = new byte[4];
             //传输的流程
             //header byte[]
@@ -84,8 +83,7 @@ namespace Singal_Form_Search_Tool
             string[] ipParts = ip.Split(new char[] { '.' });
             for (int i = 0; i < 4; i++)
             {
-                int ipPart = int.Parse(ipParts[i]);
-                ipByteArray[i] = (byte)ipPart;
+                ipByteArray[i] = (byte)int.Parse(ipParts[i]);
             }
             return ipByteArray;
         }
